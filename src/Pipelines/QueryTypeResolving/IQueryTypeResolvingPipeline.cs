@@ -1,0 +1,6 @@
+namespace RallaTro.IO.GraphQL.Pipelines.QueryTypeResolving;
+
+public interface IQueryTypeResolvingPipeline
+{
+    void Execute(QueryTypeResolvingPipelineArgs args);
+}
