@@ -4,7 +4,6 @@ using GraphQL.Types;
 using RallaTro.IO.Data.Access.Abstractions;
 using RallaTro.IO.GraphQL.Pipelines.QueryTypeResolving;
 using RallaTro.IO.GraphQL.Types;
-using RallaTro.IO.GraphQL.Types.Inputs;
 
 
 namespace RallaTro.IO.GraphQL.Query

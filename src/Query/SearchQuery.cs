@@ -1,13 +1,9 @@
 using GraphQL;
 using GraphQL.Types;
-using RallaTro.IO.Data.Absctractions;
 using RallaTro.IO.Data.Access.Abstractions;
 using RallaTro.IO.Data.Index.Services;
-using RallaTro.IO.Data.Internals.Helpers;
-using RallaTro.IO.GraphQL.Internal.Contexts;
 using RallaTro.IO.GraphQL.Pipelines.QueryTypeResolving;
 using RallaTro.IO.GraphQL.Types;
-using RallaTro.IO.GraphQL.Types.Inputs;
 using System.Collections.Generic;
 
 namespace RallaTro.IO.GraphQL.Query

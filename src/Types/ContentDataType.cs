@@ -41,7 +41,7 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
         // The nodeTypeId argument is optional in the schema, so a query without it reaches
         // GetArgument<Guid> and gets an empty Guid.
         Field<ContentDataType>("parentByTypeId")
-            .Arguments(new()
+            .Arguments(new List<QueryArgument>()
             {
                 new QueryArgument<GuidGraphType>
                 {
@@ -61,7 +61,7 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
             });
 
         Field<ContentDataType>("parentByName")
-            .Arguments(new()
+            .Arguments(new List<QueryArgument>()
             {
                 new QueryArgument<StringGraphType>
                 {
@@ -74,7 +74,7 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
             });
 
         Field<ListGraphType<ContentVersionDataType>>("versions")
-            .Arguments(new()
+            .Arguments(new List<QueryArgument>()
             {
                 new QueryArgument<StringGraphType>
                 {
@@ -89,7 +89,7 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
             });
 
         Field<ContentVersionDataType>("latestVersion")
-            .Arguments(new()
+            .Arguments(new List<QueryArgument>()
             {
                 new QueryArgument<StringGraphType>
                 {
@@ -104,7 +104,7 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
             });
 
         Field<ListGraphType<ContentDataType>>("relatedNodesByFieldName")
-            .Arguments(new()
+            .Arguments(new List<QueryArgument>()
             {
                 new QueryArgument<StringGraphType>
                 {

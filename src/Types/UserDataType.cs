@@ -1,3 +1,4 @@
+using GraphQL;
 using GraphQL.Builders;
 using GraphQL.Types;
 using RallaTro.IO.Data.Access.Abstractions;
