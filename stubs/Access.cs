@@ -111,8 +111,11 @@ public class NodePublicAccess : INodePublicAccess
 
     public NodeDataModel? GetAncestorByName(Guid id, string name) => Ancestors(id).FirstOrDefault(n => n.Name == name);
 
-    public IEnumerable<NodeVersionDataModel> GetUnMappedVersions(Guid nodeId, string? culture) =>
-        _store.VersionsOf(nodeId, true).Where(v => culture == null || v.LanguageId == _store.Language(culture)?.Id).OrderBy(v => v.VersionNumber).ToList();
+    public IEnumerable<NodeVersionDataModel> GetUnMappedVersions(Guid nodeId, string? culture)
+    {
+        var language = culture == null ? null : _store.Language(culture);
+        return _store.VersionsOf(nodeId, true).Where(v => culture == null || v.LanguageId == language?.Id).OrderBy(v => v.VersionNumber).ToList();
+    }
 
     public NodeVersionDataModel? GetLatestUnmappedVersion(Guid nodeId, string? culture) => GetUnMappedVersions(nodeId, culture).LastOrDefault();
 
