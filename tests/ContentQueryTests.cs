@@ -99,7 +99,7 @@ public class ContentQueryTests : IDisposable
     }
 
     [Fact]
-    public async Task FieldRelations_ResolveTheIdsInOrder_DroppingUnknownOnes()
+    public async Task FieldRelations_ResolveTheIdsInOrder_DroppingUnknownAndDeletedOnes()
     {
         var data = await _host.Data($$"""
             { content(id: "{{About}}") { latestVersion { fields { fieldType { name }
@@ -112,6 +112,11 @@ public class ContentQueryTests : IDisposable
         Assert.Equal(new[] { "Logo" }, Names(fields["related"].GetProperty("relationsMedia")));
         Assert.Equal(new[] { "Ben Writer", "Anna Admin" }, Names(fields["author"].GetProperty("relationsUsers")));
         Assert.Equal(LogoBlob, Assert.Single(fields["image"].GetProperty("blobs").EnumerateArray()).GetProperty("id").GetString());
+
+        await _host.Data($$"""mutation { deleteContent(content: { nodeId: "{{Contact}}" }) }""");
+        var related = (await _host.Data($$"""{ content(id: "{{About}}") { latestVersion { fields { relationsContent { name } } } } }"""))
+            .GetProperty("content").GetProperty("latestVersion").GetProperty("fields")[1];
+        Assert.Equal(new[] { "Team" }, Names(related.GetProperty("relationsContent")));
     }
 
     [Fact]

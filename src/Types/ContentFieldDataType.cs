@@ -67,9 +67,9 @@ public class ContentFieldDataType : ObjectGraphType<NodeFieldDataModel>
                 foreach (var guid in guids)
                 {
                     var content = nodePublicAccess.GetById(guid);
-                    // Content relations exclude media nodes; deleted state is not checked here,
-                    // unlike relationsMedia.
-                    if (content is not null && !content.IsMedia)
+                    // Content relations keep only content nodes that are not deleted, as relationsMedia
+                    // does for media.
+                    if (content is not null && !content.IsMedia && !content.IsDeleted)
                     {
                         contents.Add(content);
                     }

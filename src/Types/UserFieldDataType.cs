@@ -40,9 +40,9 @@ namespace RallaTro.IO.GraphQL.Types
                 foreach (Guid targetId in targetIds)
                 {
                     var content = nodeAccess.GetById(targetId);
-                    // Only entries that are not media count as content, and ids with no matching
-                    // node are dropped.
-                    if (content is not null && content.IsMedia == false)
+                    // Only entries that are not media and not deleted count as content, and ids with
+                    // no matching node are dropped.
+                    if (content is not null && content.IsMedia == false && content.IsDeleted == false)
                     {
                         contents.Add(content);
                     }
@@ -56,7 +56,7 @@ namespace RallaTro.IO.GraphQL.Types
                 foreach (Guid targetId in targetIds)
                 {
                     var media = nodeAccess.GetById(targetId);
-                    // Media must also not be deleted, a check the content list does not make.
+                    // Media must also not be deleted, as the content list checks too.
                     if (media is not null && media.IsMedia == true && media.IsDeleted == false)
                     {
                         medias.Add(media);
