@@ -150,8 +150,8 @@ namespace RallaTro.IO.GraphQL.Mutation
 
 					if (contentInput.Fields?.Any() == true && version != null)
 					{
-						var content1 = _nodeAccess.GetById(version.NodeId);
-						var nodeType = _nodeTypeAccess.GetById(content1!.NodeTypeId);
+						var node = _nodeAccess.GetById(version.NodeId);
+						var nodeType = _nodeTypeAccess.GetById(node!.NodeTypeId);
 						
 						foreach (var field in contentInput.Fields)
 						{

@@ -66,8 +66,8 @@ namespace RallaTro.IO.GraphQL.Mutation
 				.Resolve(context =>
 				{
 					var maybeUser = context.GetArgument<UserInputModel>("user");
-					var currentUserId = _httpContextAccessor.HttpContext?.User.Claims.FirstOrDefault()?.Value;
-					var user = _userAccess.GetByEmail(currentUserId);
+					var email = _httpContextAccessor.HttpContext?.User.Claims.FirstOrDefault()?.Value;
+					var user = _userAccess.GetByEmail(email);
 					if (user == null)
 					{
 						throw new Exception("Cannot find user with Id: " + maybeUser.UserId);

@@ -13,9 +13,9 @@ namespace RallaTro.IO.GraphQL.Pipelines.MutationTypeResolving
 
         public void Run(MutationTypeResolvingPipelineArgs args)
         {
-            foreach (IMutationTypeResolvingPipeline webTypeResolvingPipeline in _pipelinesEntries)
+            foreach (IMutationTypeResolvingPipeline pipeline in _pipelinesEntries)
             {
-                webTypeResolvingPipeline.Execute(args);
+                pipeline.Execute(args);
             }
         }
     }
