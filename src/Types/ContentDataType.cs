@@ -24,8 +24,8 @@ public class ContentDataType : ObjectGraphType<NodeDataModel>
         Field<NodeTypeDataType>("nodeType")
             .Resolve(context =>
              {
-                 // The second argument is passed as false here and in every other GetById call in
-                 // these types.
+                 // The second argument is passed as false here, as in the other GetById calls in
+                 // these types that pass one.
                  return nodeTypeAccess.GetById(context.Source.NodeTypeId, false);
              }
             )
