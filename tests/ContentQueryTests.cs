@@ -101,22 +101,20 @@ public class ContentQueryTests : IDisposable
     [Fact]
     public async Task FieldRelations_ResolveTheIdsInOrder_DroppingUnknownAndDeletedOnes()
     {
-        var data = await _host.Data($$"""
+        async Task<Dictionary<string, JsonElement>> AboutFields() => (await _host.Data($$"""
             { content(id: "{{About}}") { latestVersion { fields { fieldType { name }
             relationsContent { name } relationsMedia { name } relationsUsers { name } blobs { id } } } } }
-            """);
-
-        var fields = data.GetProperty("content").GetProperty("latestVersion").GetProperty("fields").EnumerateArray()
+            """)).GetProperty("content").GetProperty("latestVersion").GetProperty("fields").EnumerateArray()
             .ToDictionary(f => f.GetProperty("fieldType").GetProperty("name").GetString()!);
+
+        var fields = await AboutFields();
         Assert.Equal(new[] { "Contact", "Team" }, Names(fields["related"].GetProperty("relationsContent")));
         Assert.Equal(new[] { "Logo" }, Names(fields["related"].GetProperty("relationsMedia")));
         Assert.Equal(new[] { "Ben Writer", "Anna Admin" }, Names(fields["author"].GetProperty("relationsUsers")));
         Assert.Equal(LogoBlob, Assert.Single(fields["image"].GetProperty("blobs").EnumerateArray()).GetProperty("id").GetString());
 
         await _host.Data($$"""mutation { deleteContent(content: { nodeId: "{{Contact}}" }) }""");
-        var related = (await _host.Data($$"""{ content(id: "{{About}}") { latestVersion { fields { relationsContent { name } } } } }"""))
-            .GetProperty("content").GetProperty("latestVersion").GetProperty("fields")[1];
-        Assert.Equal(new[] { "Team" }, Names(related.GetProperty("relationsContent")));
+        Assert.Equal(new[] { "Team" }, Names((await AboutFields())["related"].GetProperty("relationsContent")));
     }
 
     [Fact]
